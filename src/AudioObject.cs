@@ -8,7 +8,7 @@ namespace MelsaVo
 	/// scale.
 	/// </summary>
 	[Serializable]
-	public struct AudioObject
+	public class AudioObject
 	{
 		[SerializeField] private AudioKey key;
 		[SerializeField] private AudioSource source;

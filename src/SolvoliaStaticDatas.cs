@@ -54,6 +54,16 @@ namespace MelsaVo
         TitleExtraEffect1, TitleExtraEffect2
     }
     
+    /// <summary>
+    /// Each scene is named as its value. Loader is the first scene; Title holds the title and the map.
+    /// </summary>
+    public enum Scenes
+    {
+        Loader,
+        Title,
+        Gameplay,
+    }
+
     public enum HintType
     {
         Type_1, 
