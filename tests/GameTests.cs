@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -147,20 +149,21 @@ namespace MelsaVo.Tests
 		public void GameplayRotatesTracksWithoutRepeatsUntilTitlePlaysItsTrackAgain()
 		{
 			StartInGameplay();
-			AudioKey[] gameplay = { AudioKey.GameplayTrack1, AudioKey.GameplayTrack2, AudioKey.GameplayTrack3 };
-			AudioKey playing = AudioController.Instance.CurrentTrack.Key;
-			int changes = 0;
-			for (int frame = 0; frame < 2000; frame++)
+			TextWriter console = Console.Out;
+			StringWriter output = new StringWriter();
+			Console.SetOut(output);
+			Program.Handle("wait 40");
+			Console.SetOut(console);
+			string[] plays = output.ToString().Split('\n').Where(line => line.EndsWith(" plays")).ToArray();
+			Assert.True(plays.Length >= 8);
+			Assert.All(plays, line => Assert.Matches("^GameplayTrack[123] plays$", line));
+			for (int i = 1; i < plays.Length; i++)
 			{
-				AudioObject track = AudioController.Instance.CurrentTrack;
-				Assert.Contains(track.Key, gameplay);
-				Assert.True(track.Source.isPlaying);
-				Assert.Equal(track.Volume * 0.8f, track.Source.volume);
-				if (track.Key != playing) changes++;
-				playing = track.Key;
-				Host.Step();
+				Assert.NotEqual(plays[i - 1], plays[i]);
 			}
-			Assert.True(changes >= 8);
+			AudioObject track = AudioController.Instance.CurrentTrack;
+			Assert.True(track.Source.isPlaying);
+			Assert.Equal(track.Volume * 0.8f, track.Source.volume);
 
 			ScenesController.LoadSceneAsync(Scenes.Title);
 			Program.Handle("wait 10");
