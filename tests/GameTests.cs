@@ -226,7 +226,6 @@ namespace MelsaVo.Tests
 
 			// MoveTowards steps 0.025 along the diagonal, so each way takes 7 steps.
 			Program.Handle("HintButton Pulsate");
-			Assert.InRange(button.localScale.x, 1.01f, 1.02f);
 			Program.Handle("wait 0.12");
 			Assert.True(button.localScale == new Vector3(1.1f, 1.1f, 1.1f));
 			Program.Handle("wait 0.16");

@@ -108,7 +108,7 @@ namespace UnityEngine
 		}
 
 		static IEnumerable<MonoBehaviour> Behaviours() =>
-			objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray().Where(b => b.gameObject.activeSelf);
+			objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray().Where(b => b.gameObject.activeSelf);
 	}
 
 	public class Object
@@ -124,6 +124,7 @@ namespace UnityEngine
 			if (!Host.objects.Remove(gameObject)) return;
 			gameObject.SetActive(false);
 			Host.invokes.RemoveAll(i => i.owner.gameObject == gameObject);
+			Host.coroutines.RemoveAll(c => c.owner.gameObject == gameObject);
 		}
 
 		public static void DontDestroyOnLoad(Object target) => ((GameObject)target).kept = true;
