@@ -166,7 +166,7 @@ namespace MelsaVo.Example
 			LocalizationModule titleLabel = Make("TitleLabel").AddComponent<LocalizationModule>();
 			titleLabel.Key = "title_label";
 			titleLabel.LocalizableText = titleLabel.gameObject.AddComponent<TMP_Text>();
-			titleLabel.ToLowe = true;
+			titleLabel.ToLower = true;
 			ShowMade();
 		}
 

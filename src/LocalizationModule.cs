@@ -14,7 +14,7 @@ namespace MelsaVo
 
 		public string Key { get => key; set => key = value; }
 		public TMP_Text LocalizableText { get => localizableText; set => localizableText = value; }
-		public bool ToLowe { get => toLower; set => toLower = value; }
+		public bool ToLower { get => toLower; set => toLower = value; }
 
 		private void Start()
 		{
@@ -26,7 +26,7 @@ namespace MelsaVo
 			string text = Localizator.GetText(Key);
 
 			// Text is upper-cased when this flag is set.
-			if (ToLowe == true) text = text.ToUpper();
+			if (ToLower == true) text = text.ToUpper();
 
 			if (LocalizableText != null)
 			{
