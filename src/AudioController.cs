@@ -59,21 +59,21 @@ namespace MelsaVo
 		/// Lowers music to 30% for 2.5 seconds. A TempVolume of 0 means no ducking is active, so
 		/// overlapping calls do not stack. For example, 0.8 drops to 0.24, then returns to 0.8.
 		/// </summary>
-		private void LoweVolume()
+		private void LowerVolume()
 		{
 			if (TempVolume == 0)
 			{
 				TempVolume = Options.Instance.MusicVolume;
 				Options.Instance.MusicVolume = Options.Instance.MusicVolume * 0.3f;
 				Refresh();
-				Invoke("NormolizeVolume", 2.5f);
+				Invoke("NormalizeVolume", 2.5f);
 			}
 		}
 
 		/// <summary>
 		/// Restores the saved volume and resets TempVolume to 0, re-arming the ducking.
 		/// </summary>
-		private void NormolizeVolume()
+		private void NormalizeVolume()
 		{
 			Options.Instance.MusicVolume = TempVolume;
 			TempVolume = 0;
@@ -109,7 +109,7 @@ namespace MelsaVo
 						// Level complete and game over sounds duck the music.
 						if (Instance.Sounds[i].Key == AudioKey.LevelComplete || Instance.Sounds[i].Key == AudioKey.Gameover)
 						{
-							Instance.LoweVolume();
+							Instance.LowerVolume();
 						}
 
 						// A sound that is already playing is not restarted, so repeated triggers
