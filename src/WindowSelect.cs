@@ -47,11 +47,11 @@ namespace MelsaVo
 		/// </summary>
 		public IEnumerator Pulsate()
 		{
-			bool temp = true;
+			bool growing = true;
 
 			while (true)
 			{
-				if (temp)
+				if (growing)
 				{
 					if (gameObject.transform.localScale != new Vector3(1.1f, 1.1f, 1.1f))
 					{
@@ -59,7 +59,7 @@ namespace MelsaVo
 					}
 					else
 					{
-						temp = false;
+						growing = false;
 					}
 				}
 				else
@@ -70,7 +70,7 @@ namespace MelsaVo
 					}
 					else
 					{
-						temp = true;
+						growing = true;
 					}
 				}
 
