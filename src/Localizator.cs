@@ -25,7 +25,7 @@ namespace MelsaVo
 			Text = new Dictionary<string, string>();
 			XmlDocument document = new XmlDocument();
 			document.XmlResolver = null;
-			XmlNodeList testNodeList;
+			XmlNodeList rowNodeList;
 			try
 			{
 				// Tries the loose file under the data path first, then falls back to the Resources
@@ -38,15 +38,15 @@ namespace MelsaVo
 				document.LoadXml(xmlTextAsset.text);
 			}
 
-			testNodeList = document.GetElementsByTagName("Row");
-			for (int i = 0; i < testNodeList.Count; i++)
+			rowNodeList = document.GetElementsByTagName("Row");
+			for (int i = 0; i < rowNodeList.Count; i++)
 			{
 				// Each Row's first cell holds the key and its last cell holds the text. Empty and
 				// duplicate keys are skipped, and the first occurrence wins.
-				string key = testNodeList[i].FirstChild.FirstChild.InnerText;
+				string key = rowNodeList[i].FirstChild.FirstChild.InnerText;
 				if (!Text.ContainsKey(key) && key.Length >= 1)
 				{
-					Text.Add(key, testNodeList[i].LastChild.FirstChild.InnerText);
+					Text.Add(key, rowNodeList[i].LastChild.FirstChild.InnerText);
 				}
 			}
 
