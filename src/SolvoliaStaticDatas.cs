@@ -18,9 +18,7 @@ namespace MelsaVo
         /// Zero, so an unassigned difficulty reads as None.
         /// </summary>
         None,
-        /// <summary>The Casual.</summary>
         Casual,
-        /// <summary>The Advenced.</summary>
         Advenced,
     }
     /// <summary>
